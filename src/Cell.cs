@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class Cell : MonoBehaviour {
+	
+	[System.Serializable]
+	public class Wall{
+		/// <summary>
+		/// A wall runs from this vert to the next wall's vert.
+		/// </summary>
+		public Transform vert;
+		[System.NonSerialized]
+		public Vector2 position2D = Vector2.zero;
+		public bool isPortal = false;
+		/// <summary>
+		/// Used only when isPortal is set.
+		/// </summary>
+		public Cell connectedCell;
+	}
+	
+	//for all walls thankfully there's 4
+	[System.Serializable]
+	public class BoundingRect{
+		public Transform vert1,vert2,vert3,vert4;
+	}
+	
+	public Wall[] walls;
+	
+	public BoundingRect boundingRect;
+	public Bounds boundingVolume;
+	
+	public bool drawWalls = true, drawSolidBoundingBox = true, drawWireBoundingBox = true;
+	
+	public static float wallHeight = 3.3f;
+	
+	public void SetRenderers(bool setting){
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class PlayerDeath : MonoBehaviour
+{
+	/// <summary>
+	/// Starts at 1 so each loaded level opens black and fades to white.
+	/// </summary>
+	float deathT = 1;
+	static bool deathActive;
+	static AudioSource myAudioSource;
+
+	public static bool DeathActive
+	{
+		get { return deathActive; }
+	}
+
+	void Start()
+	{
+		myAudioSource = audio;
+	}
+
+	void Update()
+	{
+		if (deathActive == true)
+		{
+			deathT += Time.deltaTime;
+			deathT = Mathf.Min(1, deathT);
+			VisibilityCulling.activeVisibilityCulling.stencilTint = Color.Lerp(Color.white, Color.black, deathT);
+			if (deathT >= 1)
+			{
+				Application.LoadLevel(Application.loadedLevel);
+				// The flag is static and survives the reload, so it must be cleared here.
+				deathActive = false;
+			}
+		}
+		else if (deathT > -0.5)
+		{
+			deathT -= Time.deltaTime;
+			// Lerp clamps below 0; after a death, reaching full black takes 1.5 seconds.
+			deathT = Mathf.Max(-0.5f, deathT);
+			VisibilityCulling.activeVisibilityCulling.stencilTint = Color.Lerp(Color.white, Color.black, deathT);
+		}
+	}
+
+	public static void Die()
+	{
+		// A disabled player means a death is already underway, so repeat calls are ignored.
+		if (PlayerController.activePlayer.enabled)
+		{
+			deathActive = true;
+			PlayerController.activePlayer.enabled = false;
+		}
+	}
+}

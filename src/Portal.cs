@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Portal : MonoBehaviour
+{
+	void Start()
+	{
+
+	}
+
+	void Update()
+	{
+
+	}
+}
