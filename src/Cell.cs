@@ -32,6 +32,19 @@ public class Cell : MonoBehaviour {
 	
 	public static float wallHeight = 3.3f;
 	
+	void Start(){
+		UpdateWalls();
+	}
+	
+	public void UpdateWalls(){
+		for(int i=0;i<walls.Length;i++){
+			walls[i].position2D = new Vector2(walls[i].vert.position.x,walls[i].vert.position.z);
+		}
+	}
+	
 	public void SetRenderers(bool setting){
+		foreach(Renderer r in GetComponentsInChildren<Renderer>()){
+			r.enabled = setting;
+		}
 	}
 }

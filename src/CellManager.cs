@@ -60,6 +60,14 @@ public class CellManager : MonoBehaviour {
 	}
 	
 	public static void PerformPrimaryCulling(Vector3 currPos){
+		for(int i=0;i<cells.Length;i++){
+			cells[i].SetRenderers(false);
+		}
+		
+		Cell currentCell = GetCell(currPos);
+		if(currentCell!=null){
+			currentCell.SetRenderers(true);
+		}
 	}
 	
 }

@@ -29,6 +29,17 @@ public class LightCaster : MonoBehaviour {
 	
 	public static LightCaster flashLight;
 	
+	void Start(){
+		flashLight = this;
+		myTransform = transform;
+		myFilter = GetComponent<MeshFilter>();
+		lightMesh = new Mesh();
+		mainCamera = Camera.main;
+		cameraTransform = mainCamera.transform;
+		rightRayLocalDir = Quaternion.AngleAxis(lightAngle,Vector3.up)*Vector3.forward;
+		leftRayLocalDir = Quaternion.AngleAxis(-lightAngle,Vector3.up)*Vector3.forward;
+	}
+	
 	void LateUpdate(){
 		CellManager.PerformPrimaryCulling(myTransform.position);
 			
