@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			string what = image != null ? "texture " + image.name : text == null ? "" : "\"" + text.Replace("\n", "\\n") + "\"";
+			string what = image != null ? image.name : text == null ? "" : "\"" + text.Replace("\n", "\\n") + "\"";
 			return kind + " " + what + (style == kind ? "" : " [" + style + "]");
 		}
 	}
