@@ -5,7 +5,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	const float frameTime = 0.02f;
 
@@ -99,7 +99,7 @@ static class Program
 
 	// The camera at the origin looks along +z; the five items stand in a row 6 units ahead, below
 	// the beam's first aim, and the flashlight sits at the camera.
-	static void BuildScene(bool web)
+	public static GameObject[] BuildScene(bool web)
 	{
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
@@ -149,16 +149,18 @@ static class Program
 			buttons.inputTexture = Placeholder("InputWindow");
 		}
 
-		string[] items = { "Play", "Load", "About", "Settings", "Exit" };
+		string[] names = { "Play", "Load", "About", "Settings", "Exit" };
+		GameObject[] items = new GameObject[names.Length];
 		for (int i = 0; i < items.Length; i++)
 		{
-			GameObject item = new GameObject(items[i]);
+			GameObject item = items[i] = new GameObject(names[i]);
 			item.transform.position = new Vector3(-3 + 1.5f * i, -1.2f, 6);
 			item.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.2f);
 			Animation animation = item.AddComponent<Animation>();
-			animation.clip = new AnimationClip(items[i] + "Glow", 1);
+			animation.clip = new AnimationClip(names[i] + "Glow", 1);
 			animation.AddClip(animation.clip, animation.clip.name);
 			item.AddComponent<MenuAnimationActivator>().myAnimation = animation;
 		}
+		return items;
 	}
 }

@@ -120,13 +120,15 @@ namespace UnityEngine
 				else if (frame > r.yieldFrame && Time.time >= r.resumeAt - 1e-4f && !Advance(r))
 					routines.Remove(r);
 			}
+			// Animations are evaluated between Update and LateUpdate, so LateUpdate can override
+			// what they set.
+			foreach (Animation a in Running<Animation>())
+				a.Advance(deltaTime);
 			Send("LateUpdate");
 
 			foreach (Rigidbody body in Live<Rigidbody>())
 				body.Step(deltaTime);
 			Triggers();
-			foreach (Animation a in Running<Animation>())
-				a.Advance(deltaTime);
 			foreach (AudioSource s in Running<AudioSource>())
 				s.Advance(deltaTime);
 
@@ -429,7 +431,7 @@ namespace UnityEngine
 			bool script = source is MonoBehaviour;
 			for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!script || (f.IsPublic && !f.IsNotSerialized && !f.IsInitOnly))
+					if (!script || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly))
 						f.SetValue(copy, Remap(f.GetValue(source), map));
 			Behaviour b = copy as Behaviour;
 			if (b != null)

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep state in statics, so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh scene of level Floor_00 for each test, with its own PlayerPrefs file, stepped at 50
+/// frames a second. A script's exception fails the test.
+/// </summary>
+public abstract class Scene : IDisposable
+{
+	protected const float dt = 0.02f;
+	protected readonly string prefsFile = Path.GetTempFileName();
+
+	protected Scene()
+	{
+		Host.Reset("Floor_00", "MainMenu", "MainMenuWeb", "Floor_00", "Floor_01", "Floor_02", "Floor_03", "Floor_04");
+		Host.UsePrefsFile(prefsFile);
+		UnityEngine.Random.seed = 1;
+		SetStatic(typeof(CustomInput), "initialized", false);
+		SetStatic(typeof(PlayerDeath), "deathActive", false);
+		TimeTrial.ghostsKilled = TimeTrial.witchesKilled = 0;
+		Kongregate.totals.Clear();
+		PlayerController.enemySpeed = 1;
+		InteractionDialog.inDialog = false;
+	}
+
+	public void Dispose()
+	{
+		File.Delete(prefsFile);
+		Assert.DoesNotContain(Host.log, line => line.StartsWith("Exception"));
+	}
+
+	protected static void SetStatic(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+	}
+
+	// The program starting again: PlayerPrefs and the key binds are read anew from the file.
+	protected void Restart()
+	{
+		Host.UsePrefsFile(prefsFile);
+		SetStatic(typeof(CustomInput), "initialized", false);
+	}
+
+	protected static void Step(int frames = 1)
+	{
+		Host.Step(frames, dt);
+	}
+
+	protected static void Hold(int frames, params KeyCode[] keys)
+	{
+		Host.Hold(keys);
+		Step(frames);
+		Host.Hold();
+	}
+
+	// One press and release of a key.
+	protected static void Press(KeyCode key)
+	{
+		Hold(1, key);
+		Step();
+	}
+
+	protected static List<string> Texts()
+	{
+		return Host.drawn.ConvertAll(d => d.text);
+	}
+
+	protected static GameObject Make(string name, Vector3 position, string tag = "Untagged")
+	{
+		GameObject g = new GameObject(name);
+		g.transform.position = position;
+		g.tag = tag;
+		return g;
+	}
+
+	protected static T Trigger<T>(string name, Vector3 position, float size) where T : Component, new()
+	{
+		GameObject g = Make(name, position);
+		BoxCollider box = g.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = Vector3.one * size;
+		return g.AddComponent<T>();
+	}
+
+	protected static PlayerController Player(Vector3 position)
+	{
+		GameObject g = Make("Player", position, "Player");
+		g.AddComponent<CharacterController>();
+		return g.AddComponent<PlayerController>();
+	}
+
+	protected static Camera MainCamera(Vector3 position, Quaternion rotation)
+	{
+		GameObject g = Make("Main Camera", position, "MainCamera");
+		g.transform.rotation = rotation;
+		return g.AddComponent<Camera>();
+	}
+
+	protected static Animation Clips(GameObject g, params string[] names)
+	{
+		Animation a = g.AddComponent<Animation>();
+		foreach (string n in names)
+			a.AddClip(new AnimationClip(n, 1), n);
+		a.clip = new AnimationClip(names[0], 1);
+		return a;
+	}
+
+	protected static AudioClip Sound(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+	}
+
+	protected static Texture Picture(string name)
+	{
+		Texture t = new Texture();
+		t.name = name;
+		return t;
+	}
+}
