@@ -117,6 +117,49 @@ public abstract class Scene : IDisposable
 		return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 	}
 
+	// A room whose corners run counter-clockwise seen from above; a wall runs from one corner to
+	// the next. It holds a floor renderer.
+	protected static Cell Room(string name, Bounds bounds, params Vector3[] corners)
+	{
+		GameObject g = Make(name, bounds.center, "Cell");
+		Cell cell = g.AddComponent<Cell>();
+		cell.boundingVolume = bounds;
+		cell.walls = new Cell.Wall[corners.Length];
+		for (int i = 0; i < corners.Length; i++)
+		{
+			GameObject vert = Make(name + " vert " + i, corners[i]);
+			vert.AddComponent<Vert>();
+			vert.transform.parent = g.transform;
+			cell.walls[i] = new Cell.Wall();
+			cell.walls[i].vert = vert.transform;
+		}
+		GameObject floor = Make(name + " floor", bounds.center);
+		floor.transform.parent = g.transform;
+		floor.AddComponent<MeshRenderer>();
+		return cell;
+	}
+
+	protected static void Join(Cell a, int wallOfA, Cell b, int wallOfB)
+	{
+		a.walls[wallOfA].isPortal = b.walls[wallOfB].isPortal = true;
+		a.walls[wallOfA].connectedCell = b;
+		b.walls[wallOfB].connectedCell = a;
+	}
+
+	// The light cone's caster on the floor at the given point, facing +z, its flashlight a unit
+	// above, and the main camera straight above both.
+	protected static LightCaster Flashlight(Vector3 at)
+	{
+		MainCamera(at + new Vector3(0, 20, 0), Quaternion.Euler(90, 0, 0));
+		Make("Cells", Vector3.zero).AddComponent<CellManager>();
+		GameObject caster = Make("Light Cone", at);
+		caster.AddComponent<MeshFilter>();
+		caster.AddComponent<MeshRenderer>();
+		LightCaster light = caster.AddComponent<LightCaster>();
+		light.lightTransform = Make("Flashlight", at + Vector3.up).transform;
+		return light;
+	}
+
 	protected static Texture Picture(string name)
 	{
 		Texture t = new Texture();

@@ -383,6 +383,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, map);
+			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> p in map)
 				if (p.Key is Component && !(p.Key is Transform))
 					CopyFields((Component)p.Key, (Component)p.Value, map);
