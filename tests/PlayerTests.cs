@@ -4,25 +4,6 @@ using Xunit;
 
 public class PlayerTests : Scene
 {
-	// Held item models under the player, the HUD and an inventory holding them.
-	PlayerInventory Inventory(PlayerController player, params string[] items)
-	{
-		GameInterface hud = Make("HUD", Vector3.zero).AddComponent<GameInterface>();
-		hud.shadow = Picture("Shadow");
-		hud.noItem = Picture("NoItemIcon");
-		hud.vacuum = Picture("VacuumIcon");
-		hud.bucket = Picture("BucketIcon");
-		hud.circuitBreaker = Picture("BreakerIcon");
-		PlayerInventory inventory = player.gameObject.AddComponent<PlayerInventory>();
-		inventory.items = new GameObject[items.Length];
-		for (int i = 0; i < items.Length; i++)
-		{
-			inventory.items[i] = Make(items[i], player.transform.position);
-			inventory.items[i].transform.parent = player.transform;
-		}
-		return inventory;
-	}
-
 	[Fact]
 	public void Player_MovesAndTurns_AtItsHeight_CameraKeepsOffset_WalkFollowsSpeed()
 	{

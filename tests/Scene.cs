@@ -96,6 +96,25 @@ public abstract class Scene : IDisposable
 		return g.AddComponent<PlayerController>();
 	}
 
+	// Held item models under the player, the HUD and an inventory holding them.
+	protected static PlayerInventory Inventory(PlayerController player, params string[] items)
+	{
+		GameInterface hud = Make("HUD", Vector3.zero).AddComponent<GameInterface>();
+		hud.shadow = Picture("Shadow");
+		hud.noItem = Picture("NoItemIcon");
+		hud.vacuum = Picture("VacuumIcon");
+		hud.bucket = Picture("BucketIcon");
+		hud.circuitBreaker = Picture("BreakerIcon");
+		PlayerInventory inventory = player.gameObject.AddComponent<PlayerInventory>();
+		inventory.items = new GameObject[items.Length];
+		for (int i = 0; i < items.Length; i++)
+		{
+			inventory.items[i] = Make(items[i], player.transform.position);
+			inventory.items[i].transform.parent = player.transform;
+		}
+		return inventory;
+	}
+
 	protected static Camera MainCamera(Vector3 position, Quaternion rotation)
 	{
 		GameObject g = Make("Main Camera", position, "MainCamera");

@@ -170,8 +170,9 @@ namespace UnityEngine
 
 		public static float Angle(Quaternion a, Quaternion b)
 		{
+			// Rotations this close count as the same.
 			float d = Math.Min(Math.Abs(Dot(a, b)), 1);
-			return (float)Math.Acos(d) * 2 * Mathf.Rad2Deg;
+			return d > 0.999999f ? 0 : (float)Math.Acos(d) * 2 * Mathf.Rad2Deg;
 		}
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
