@@ -14,7 +14,6 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color color) { properties[propertyName] = color; }
 		public void SetVector(string propertyName, Vector4 vector) { properties[propertyName] = vector; }
 		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
-		public Color GetColor(string propertyName) { return (Color)properties[propertyName]; }
 		public Vector4 GetVector(string propertyName) { return (Vector4)properties[propertyName]; }
 		public float GetFloat(string propertyName) { return (float)properties[propertyName]; }
 
@@ -97,7 +96,7 @@ namespace UnityEngine
 	// A perspective camera; its aspect follows the screen.
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 		public Color backgroundColor = Color.black;
 
 		public static Camera main
@@ -154,9 +153,6 @@ namespace UnityEngine
 		public float speed = 1;
 		public float time;
 
-		public float length { get { return clip.length; } }
-		public bool enabled { get { return playing; } }
-
 		public float normalizedTime
 		{
 			get { return time / clip.length; }
@@ -182,17 +178,6 @@ namespace UnityEngine
 			{
 				AnimationState s;
 				return states.TryGetValue(name, out s) ? s : null;
-			}
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				foreach (AnimationState s in states.Values)
-					if (s.playing)
-						return true;
-				return false;
 			}
 		}
 
@@ -339,8 +324,6 @@ namespace UnityEngine
 	public struct Particle
 	{
 		public Vector3 position;
-		public Vector3 velocity;
-		public float energy;
 	}
 
 	public class ParticleEmitter : Component

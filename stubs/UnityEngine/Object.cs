@@ -49,11 +49,6 @@ namespace UnityEngine
 		{
 			return !(a == b);
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -286,7 +281,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -311,7 +306,7 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform root
+		internal Transform root
 		{
 			get { return ReferenceEquals(parentTransform, null) ? this : parentTransform.root; }
 		}
@@ -330,7 +325,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -376,11 +370,6 @@ namespace UnityEngine
 		public void Translate(Vector3 translation)
 		{
 			position += TransformDirection(translation);
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
 		}
 	}
 

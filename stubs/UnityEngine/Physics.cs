@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Vector3 center = Vector3.zero;
 
 		// Half the box's size in the object's own units.
 		internal virtual Vector3 halfSize
@@ -24,7 +23,7 @@ namespace UnityEngine
 				for (Transform t = transform; t != null; t = t.parent)
 					scale = Vector3.Scale(scale, t.localScale);
 				Vector3 h = Vector3.Scale(halfSize, scale);
-				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(h.x), Mathf.Abs(h.y), Mathf.Abs(h.z)) * 2);
+				return new Bounds(transform.position, new Vector3(Mathf.Abs(h.x), Mathf.Abs(h.y), Mathf.Abs(h.z)) * 2);
 			}
 		}
 
@@ -68,7 +67,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool useGravity = true;
-		public Vector3 velocity = Vector3.zero;
+		internal Vector3 velocity = Vector3.zero;
 
 		public Vector3 position
 		{
@@ -107,8 +106,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -155,8 +152,6 @@ namespace UnityEngine
 				{
 					best = t;
 					hitInfo.collider = c;
-					hitInfo.distance = t;
-					hitInfo.point = ray.origin + ray.direction * t;
 				}
 			}
 			return hitInfo.collider != null;
