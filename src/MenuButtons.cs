@@ -309,9 +309,9 @@ void LevelSelectUpdate()
 		int temp = currentSelection;
 		currentSelection--;
 		
-		// The loop never tests index 0. Index 0 is reached through the Max clamp and the unlock
-		// check after the loop, which restores temp when level 0 is locked.
-		for(int i = currentSelection; i > 0; i--)
+		// The search runs down to index 0. The unlock check after it restores temp when no
+		// level at or above the new index is unlocked.
+		for(int i = currentSelection; i >= 0; i--)
 		{
 			if(SaveData.GetUnlocked(i))
 			{

@@ -287,8 +287,8 @@ public class MenuButtonsWeb : MonoBehaviour
             }
             else
             {
-                // The search stops above 0, so index 0 is only kept by the unlocked check below.
-                for (int i = currentSelection; i > 0; --i)
+                // The search runs down to index 0 and stops at the nearest unlocked slot.
+                for (int i = currentSelection; i >= 0; --i)
                 {
                     if (SaveData.GetUnlocked(i))
                     {

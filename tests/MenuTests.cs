@@ -150,6 +150,9 @@ public class MenuTests : Scene
 		Assert.Equal("levelSelectCursor", Style("Level 1"));
 		Press(KeyCode.DownArrow);
 		Assert.Equal("levelSelectCursor", Style("Level 4"));
+		Press(KeyCode.UpArrow);
+		Assert.Equal("levelSelectCursor", Style("Level 1"));
+		Press(KeyCode.DownArrow);
 		Press(KeyCode.DownArrow);
 		Press(KeyCode.Space);
 		Step(55);
@@ -165,5 +168,8 @@ public class MenuTests : Scene
 		Press(KeyCode.DownArrow);
 		Press(KeyCode.DownArrow);
 		Assert.Equal("levelSelectCursor", Style("Return"));
+		Press(KeyCode.UpArrow);
+		Press(KeyCode.UpArrow);
+		Assert.Equal("levelSelectCursor", Style("Level 1"));
 	}
 }
