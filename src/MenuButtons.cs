@@ -573,8 +573,8 @@ void ChangeMapping()
 		Event e = Event.current;
 	
 		// Escape cannot become the Interact key. The window stays open until another key is
-		// pressed after inputReady is set.
-		if(e.isKey && inputReady && e.keyCode != KeyCode.Escape)
+		// pressed after inputReady is set; a key coming up is not a press.
+		if(e.isKey && e.type == EventType.KeyDown && inputReady && e.keyCode != KeyCode.Escape)
 		{
 			CustomInput.SetKey("Interact", e.keyCode);
 			inputWindow = false;

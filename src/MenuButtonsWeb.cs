@@ -566,8 +566,8 @@ public class MenuButtonsWeb : MonoBehaviour
             r = new Rect(Screen.width / 2 - 100, 300, 200, 30);
             GUI.Label(r, "Press a button\nor key for:\n\nINTERACT", "interactChange");
 
-            // get most recent input and use that to CHANGE INTERACT KEY
-            if (Event.current.isKey && inputReady && Event.current.keyCode != KeyCode.Escape)
+            // get most recent key press and use that to CHANGE INTERACT KEY
+            if (Event.current.isKey && Event.current.type == EventType.KeyDown && inputReady && Event.current.keyCode != KeyCode.Escape)
             {
                 CustomInput.SetKey("Interact", Event.current.keyCode);
 

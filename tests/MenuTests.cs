@@ -135,6 +135,17 @@ public class MenuTests : Scene
 		Assert.Equal(KeyCode.X, CustomInput.GetKey("Interact"));
 		Step();
 		Assert.Contains("ARROW KEYS TO MOVE FLASHLIGHT\n X TO SELECT", Texts());
+
+		Host.Reset("MainMenu", "MainMenu", "Floor_00");
+		Open(true);
+		Move(21);
+		Press(KeyCode.X);
+		Step(50);
+		for (int i = 0; i < 4; i++)
+			Press(KeyCode.DownArrow);
+		Press(KeyCode.X);
+		Press(KeyCode.Z);
+		Assert.Equal(KeyCode.Z, CustomInput.GetKey("Interact"));
 	}
 
 	[Fact]

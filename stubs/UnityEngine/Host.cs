@@ -133,12 +133,21 @@ namespace UnityEngine
 				s.Advance(deltaTime);
 
 			drawn.Clear();
+			// The frame's one GUI event: a key that went down, else a key that came up.
 			Event.current = new Event();
+			foreach (KeyCode k in Input.previous)
+				if (Input.GetKeyUp(k))
+				{
+					Event.current.isKey = true;
+					Event.current.keyCode = k;
+					Event.current.type = EventType.KeyUp;
+				}
 			foreach (KeyCode k in Input.held)
 				if (Input.GetKeyDown(k))
 				{
 					Event.current.isKey = true;
 					Event.current.keyCode = k;
+					Event.current.type = EventType.KeyDown;
 				}
 			Send("OnGUI");
 

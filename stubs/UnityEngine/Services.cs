@@ -59,11 +59,21 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType
+	{
+		KeyDown = 4,
+		KeyUp = 5,
+		Repaint = 7
+	}
+
+	// isKey holds for a key going down and for a key coming up, as in the engine; type tells them
+	// apart.
 	public class Event
 	{
 		public static Event current;
 		public bool isKey;
 		public KeyCode keyCode;
+		public EventType type = EventType.Repaint;
 	}
 
 	public class GUIStyle
