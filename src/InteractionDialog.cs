@@ -57,6 +57,7 @@ public class InteractionDialog : MonoBehaviour {
 	void OnTriggerExit(Collider collision) {
 		if (collision.tag == "Player") {
 			PlayerController.activePlayer.enabled = true;
+			PlayerController.enemySpeed = 1;
 			dlg.ClearDlg();
 			dlgCount = 0;
 			inDialog = false;

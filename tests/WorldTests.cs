@@ -108,6 +108,18 @@ public class WorldTests : Scene
 		Step(26);
 		Assert.True(talk == null);
 		Assert.False(InteractionDialog.inDialog);
+
+		talk = Trigger<InteractionDialog>("Talk", new Vector3(10, 0, 0), 3);
+		talk.speechText = new[] { "Hello.", "Run!" };
+		talk.focusPic = new[] { Picture("Butler"), Picture("Maid") };
+		player.transform.position = new Vector3(10, 0, 0);
+		Step(2);
+		Assert.Equal(0, PlayerController.enemySpeed);
+		player.transform.position = Vector3.zero;
+		Step();
+		Assert.True(talk == null);
+		Assert.True(player.enabled);
+		Assert.Equal(1, PlayerController.enemySpeed);
 	}
 
 	[Fact]
