@@ -141,8 +141,8 @@ public class WitchAI : MonoBehaviour
 	public void SwitchToState(WitchState newState)
 	{
 		// Entering Defeated hides the held props, drops physics copies, and destroys the object
-		// after the death sound.
-		if (newState == WitchState.Defeated)
+		// after the death sound. A witch already defeated is not defeated again.
+		if (newState == WitchState.Defeated && state != WitchState.Defeated)
 		{
 			if (state != WitchState.Defeated)
 			{

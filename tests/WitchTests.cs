@@ -137,6 +137,12 @@ public class WitchTests : Scene
 		Step(20);
 		Assert.True(witch.hatRigidbody.position.y < hatHeight);
 		Assert.True(witch.meltRenderer.materials[0].GetFloat("_Pull") > 0);
+		bucket.transform.position = new Vector3(0, 1.15f, -10);
+		Step();
+		bucket.transform.position = new Vector3(0, 1.15f, -1);
+		Step();
+		Hold(1, KeyCode.Space);
+		Assert.Single(witch.GetComponent<AudioSource>().oneShots);
 		Step(40);
 		Assert.True(witch == null);
 		Assert.Equal(1, TimeTrial.witchesKilled);
