@@ -79,7 +79,7 @@ public class Vacuum : MonoBehaviour {
 		else if(myAudioSource.isPlaying){
 			
 			if(soundStep==2){
-				if(myAudioSource.timeSamples>=turnOnSound.samples){
+				if(myAudioSource.timeSamples>=turnOffSound.samples){
 					myAudioSource.Stop();
 					soundStep = 0;
 				}
@@ -87,7 +87,7 @@ public class Vacuum : MonoBehaviour {
 			else{
 				myAudioSource.Stop();
 				myAudioSource.clip = turnOffSound;
-				myAudioSource.loop = true;
+				myAudioSource.loop = false;
 				myAudioSource.Play();
 				soundStep = 2;
 			}

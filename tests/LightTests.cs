@@ -192,5 +192,9 @@ public class LightTests : Scene
 		Step();
 		Assert.Equal("TurnOff", audio.clip.name);
 		Assert.Equal(1, TimeTrial.ghostsKilled);
+		Step(30);
+		Assert.True(audio.isPlaying);
+		Step(25);
+		Assert.False(audio.isPlaying);
 	}
 }
