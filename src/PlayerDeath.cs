@@ -44,8 +44,9 @@ public class PlayerDeath : MonoBehaviour
 
 	public static void Die()
 	{
-		// A disabled player means a death is already underway, so repeat calls are ignored.
-		if (PlayerController.activePlayer.enabled)
+		// Repeat calls while a death is underway are ignored. The player may also be disabled by a
+		// vacuum pull or a look turn, so that is no sign of a death.
+		if (!deathActive)
 		{
 			deathActive = true;
 			PlayerController.activePlayer.enabled = false;

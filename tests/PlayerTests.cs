@@ -36,6 +36,7 @@ public class PlayerTests : Scene
 	{
 		PlayerController player = Player(Vector3.zero);
 		player.gameObject.AddComponent<PlayerDeath>();
+		player.gameObject.AddComponent<PlayerLookAt>();
 		VisibilityCulling culling = Make("Visibility", Vector3.zero).AddComponent<VisibilityCulling>();
 		Step();
 		Assert.True(culling.stencilTint.r < 0.05f);
@@ -43,8 +44,10 @@ public class PlayerTests : Scene
 		Assert.Equal(1, culling.stencilTint.r);
 		Assert.Equal(Color.white.ToString(), Shader.GetGlobalColor("_StencilTint").ToString());
 
+		PlayerLookAt.Look(Vector3.right, 2);
+		Step();
 		PlayerDeath.Die();
-		Assert.False(player.enabled);
+		Assert.True(PlayerDeath.DeathActive);
 		Step(25);
 		Assert.InRange(culling.stencilTint.r, 0.1f, 0.9f);
 		Assert.Empty(Host.loadedLevels);
