@@ -60,6 +60,12 @@ public class PlayerInventory : MonoBehaviour {
 	/// </summary>
 	public void CollectPickup(GameObject pickup)
 	{
+		// Names not in items stop here, before anything changes, so the held pickup stays held.
+		if(!itemDictionary.ContainsKey(pickup.name))
+		{
+			return;
+		}
+		
 		if(curItem != null)
 		{
 			curItem.SetActiveRecursively(false);
@@ -71,12 +77,6 @@ public class PlayerInventory : MonoBehaviour {
 			curItemPickup.transform.rotation = pickup.transform.rotation;
 			curItemPickup.transform.parent = null;
 			curItemPickup.SetActiveRecursively(true);
-		}
-		
-		// Names not in items stop here, after the steps above have already run.
-		if(!itemDictionary.ContainsKey(pickup.name))
-		{
-			return;
 		}
 		
 		curItem = itemDictionary[pickup.name];

@@ -98,7 +98,7 @@ public class PlayerTests : Scene
 	}
 
 	[Fact]
-	public void Inventory_PickupNotAnItem_DropsTheHeldOneButHoldsNothingNew()
+	public void Inventory_PickupNotAnItem_LeavesTheHeldOneHeld()
 	{
 		PlayerController player = Player(Vector3.zero);
 		PlayerInventory inventory = Inventory(player, "Vacuum");
@@ -110,9 +110,10 @@ public class PlayerTests : Scene
 		Step();
 		Press(KeyCode.Space);
 		Assert.Equal("Vacuum", inventory.GetCurItemName());
-		Assert.False(inventory.items[0].active);
-		Assert.True(vacuum.gameObject.active && rock.gameObject.active);
-		Assert.Equal(new Vector3(10, 0, 0).ToString(), vacuum.transform.position.ToString());
+		Assert.True(inventory.items[0].active);
+		Assert.False(vacuum.gameObject.active);
+		Assert.True(rock.gameObject.active);
+		Assert.Equal(player.transform, vacuum.transform.parent);
 	}
 
 	[Fact]
