@@ -251,7 +251,7 @@ public class GhostAI : MonoBehaviour
 		wanderOrientation += (Random.value * wanderRate) * Time.deltaTime * PlayerController.enemySpeed;
 		// The target sits far ahead at 35 units, plus a small 0.2 wobble, so the heading only
 		// drifts slowly.
-		Vector3 target = myTransform.TransformPoint(new Vector3(0, 0, wanderOffset)) + wanderRadius * myTransform.TransformDirection(new Vector3(Mathf.Sin(wanderOrientation), 0, Mathf.Sin(wanderOrientation)));
+		Vector3 target = myTransform.TransformPoint(new Vector3(0, 0, wanderOffset)) + wanderRadius * myTransform.TransformDirection(new Vector3(Mathf.Cos(wanderOrientation), 0, Mathf.Sin(wanderOrientation)));
 		
 		myTransform.LookAt(target);
 		myTransform.Translate(Vector3.forward * maxAcceleration * Time.deltaTime * PlayerController.enemySpeed);
