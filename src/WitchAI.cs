@@ -144,11 +144,8 @@ public class WitchAI : MonoBehaviour
 		// after the death sound. A witch already defeated is not defeated again.
 		if (newState == WitchState.Defeated && state != WitchState.Defeated)
 		{
-			if (state != WitchState.Defeated)
-			{
-				//CHALLENGE
-				TimeTrial.WitchKilled();
-			}
+			//CHALLENGE
+			TimeTrial.WitchKilled();
 			myAnimation.CrossFade("idle");
 			
 			myAudioSource.PlayOneShot(deathSound, SaveData.sfxLevel);
