@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using UnityEngine.UI;
 
 /// <summary>
 /// ExecuteInEditMode makes OnGUI run in the editor as well, so the labels can be placed without

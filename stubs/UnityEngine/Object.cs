@@ -389,9 +389,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-// MenuButtonsWeb names this namespace in a using; nothing in it is called.
-namespace UnityEngine.UI
-{
-	static class Marker { }
-}
