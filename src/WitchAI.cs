@@ -176,7 +176,7 @@ public class WitchAI : MonoBehaviour
 		myAnimation["left_shuffle"].speed = 0.90000004f * PlayerController.enemySpeed;
 		
 		//see player
-		Vector3 myToPlayer = Vector3.zero;
+		Vector3 patrolDirection = Vector3.zero;
 		if (witchZone.InAttackRadius(PlayerController.activePlayer.myTransform.position))
 		{
 			Vector3 toPlayer = (PlayerController.activePlayer.myTransform.position - myTransform.position).normalized;
@@ -199,20 +199,19 @@ public class WitchAI : MonoBehaviour
 		//patrol
 		if (bTarget)
 		{//patrol to point b
-			// The name myToPlayer is misleading. The vector holds the patrol direction only.
-			myToPlayer += (pointB.position - pointA.position).normalized;
+			patrolDirection += (pointB.position - pointA.position).normalized;
 		}
 		else
 		{//patrol to point a
-			myToPlayer += (pointA.position - pointB.position).normalized;
+			patrolDirection += (pointA.position - pointB.position).normalized;
 		}
-		myRigidbody.MovePosition(myRigidbody.position + myToPlayer * patrolSpeed * Time.deltaTime * PlayerController.enemySpeed);
+		myRigidbody.MovePosition(myRigidbody.position + patrolDirection * patrolSpeed * Time.deltaTime * PlayerController.enemySpeed);
 		
 		//swap direction
 		if (bTarget)
 		{
 			// A negative dot means the witch has passed the target point, so direction flips.
-			if (Vector3.Dot(myToPlayer, (pointB.position - myTransform.position).normalized) < 0)
+			if (Vector3.Dot(patrolDirection, (pointB.position - myTransform.position).normalized) < 0)
 			{
 				bTarget = !bTarget;
 				if (bTarget)
@@ -243,7 +242,7 @@ public class WitchAI : MonoBehaviour
 		}
 		else
 		{
-			if (Vector3.Dot(myToPlayer, (pointA.position - myTransform.position).normalized) < 0)
+			if (Vector3.Dot(patrolDirection, (pointA.position - myTransform.position).normalized) < 0)
 			{
 				bTarget = !bTarget;
 				if (bTarget)
