@@ -172,8 +172,8 @@ public class WitchAI : MonoBehaviour
 	void Patrolling()
 	{
 		// Animation speed scales with enemySpeed so the shuffle matches the movement.
-		myAnimation["right_shuffle"].speed = 0.90000004f * PlayerController.enemySpeed;
-		myAnimation["left_shuffle"].speed = 0.90000004f * PlayerController.enemySpeed;
+		myAnimation["right_shuffle"].speed = 0.9f * PlayerController.enemySpeed;
+		myAnimation["left_shuffle"].speed = 0.9f * PlayerController.enemySpeed;
 		
 		//see player
 		Vector3 patrolDirection = Vector3.zero;
