@@ -304,13 +304,13 @@ void LevelSelectUpdate()
 	}
 	else if(Input.GetAxisRaw("Vertical") > .5f && !recentVertPress)
 	{
-		// temp keeps the old index so that a move up finding nothing unlocked leaves the cursor
-		// where it was.
-		int temp = currentSelection;
+		// prevSelection keeps the old index so that a move up finding nothing unlocked leaves the
+		// cursor where it was.
+		int prevSelection = currentSelection;
 		currentSelection--;
 		
-		// The search runs down to index 0. The unlock check after it restores temp when no
-		// level at or above the new index is unlocked.
+		// The search runs down to index 0. The unlock check after it restores prevSelection
+		// when no level at or above the new index is unlocked.
 		for(int i = currentSelection; i >= 0; i--)
 		{
 			if(SaveData.GetUnlocked(i))
@@ -323,7 +323,7 @@ void LevelSelectUpdate()
 		
 		if(!SaveData.GetUnlocked(currentSelection))
 		{
-			currentSelection = temp;
+			currentSelection = prevSelection;
 		}
 		
 		
