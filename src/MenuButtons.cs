@@ -122,7 +122,7 @@ void Update ()
 	// Clears the guard whenever Interact did not go down this frame. A press flagged through
 	// InteractPressed is therefore ignored only in the frame it happened, so the press that opened
 	// a screen cannot also pick an item on it.
-	if(!Input.GetKeyDown(CustomInput.GetKey("Interact")) && !Input.GetKeyDown(CustomInput.GetKey("Interact")))
+	if(!Input.GetKeyDown(CustomInput.GetKey("Interact")))
 	{
 		recentInteractPress = false;
 	}

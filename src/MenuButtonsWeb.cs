@@ -135,9 +135,8 @@ public class MenuButtonsWeb : MonoBehaviour
     // most things handled in OnGUI, only timing here
     void Update()
     {
-        // Both checks are identical, so this clears the flag on any frame in which the interact
-        // key was not pressed down.
-        if (Input.GetKeyDown(CustomInput.GetKey("Interact")) == false && Input.GetKeyDown(CustomInput.GetKey("Interact")) == false)
+        // Clears the flag on any frame in which the interact key was not pressed down.
+        if (Input.GetKeyDown(CustomInput.GetKey("Interact")) == false)
         {
             recentInteractPress = false;
         }
