@@ -60,12 +60,12 @@ public class CursorActivator : MonoBehaviour
             return;
         }
 
-		Ray r = new Ray(lightTransform.position, lightTransform.forward);
-		RaycastHit h = new RaycastHit();
+		Ray ray = new Ray(lightTransform.position, lightTransform.forward);
+		RaycastHit hit = new RaycastHit();
 
-		if(Physics.Raycast(r, out h, Mathf.Infinity))
+		if(Physics.Raycast(ray, out hit, Mathf.Infinity))
 		{
-            switch (h.collider.gameObject.name)
+            switch (hit.collider.gameObject.name)
 			{
                 case "Play":
                     if (Input.GetKeyDown(CustomInput.GetKey("Interact")))
@@ -154,7 +154,7 @@ public class CursorActivator : MonoBehaviour
 
 			// Every hit collider receives Activate each frame; DontRequireReceiver lets objects
 			// without a handler be hit without an error.
-			h.collider.SendMessage("Activate", SendMessageOptions.DontRequireReceiver);
+			hit.collider.SendMessage("Activate", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

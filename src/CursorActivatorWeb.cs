@@ -82,9 +82,8 @@ public class CursorActivatorWeb : MonoBehaviour {
 		RaycastHit hit = new RaycastHit();
 		if(Physics.Raycast(ray, out hit, Mathf.Infinity))
 		{
-			string hitName = hit.collider.gameObject.name;
 			// Cases match scene object names, so renaming a menu object silently drops its case.
-			switch(hitName)
+			switch(hit.collider.gameObject.name)
 			{
 			case "Play":
 				if(Input.GetKeyDown(CustomInput.GetKey("Interact")))
