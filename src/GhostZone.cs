@@ -10,7 +10,7 @@ public class GhostZone : MonoBehaviour
 	
 	public Vector3 position
 	{
-		get { return this.myTransform.position; }
+		get { return myTransform.position; }
 	}
 
 	public float wanderRadius = 4;

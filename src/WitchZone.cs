@@ -17,8 +17,7 @@ public class WitchZone : MonoBehaviour {
 	/// </summary>
 	public bool InAttackRadius(Vector3 test) {
 		//handle radius check
-		Vector3 pos = myTransform.position;
-		test.y = pos.y;
+		test.y = myTransform.position.y;
 		Vector3 diff = test - myTransform.position; 
 		// Squared distances are compared, so no square root is taken.
 		if (diff.sqrMagnitude < attackRadius * attackRadius) {
