@@ -37,8 +37,8 @@ public class PlayerLookAt : MonoBehaviour {
 	
 	public static void Look(Vector3 target, float speed){
 		// The target is flattened to the player's height, so only the yaw changes.
-		Vector3 target2 = new Vector3(target.x, PlayerController.activePlayer.myTransform.position.y, target.z);
-		Vector3 dir = target2 - PlayerController.activePlayer.myTransform.position;
+		Vector3 flatTarget = new Vector3(target.x, PlayerController.activePlayer.myTransform.position.y, target.z);
+		Vector3 dir = flatTarget - PlayerController.activePlayer.myTransform.position;
 		
 		targetRotation.SetLookRotation(dir.normalized);
 		
