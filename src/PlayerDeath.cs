@@ -17,6 +17,9 @@ public class PlayerDeath : MonoBehaviour
 	void Start()
 	{
 		myAudioSource = audio;
+		// An enemy that runs after this script may call Die in the frame that reloads; that call
+		// must not carry a death into the level that opens.
+		deathActive = false;
 	}
 
 	void Update()
@@ -29,7 +32,7 @@ public class PlayerDeath : MonoBehaviour
 			if (deathT >= 1)
 			{
 				Application.LoadLevel(Application.loadedLevel);
-				// The flag is static and survives the reload, so it must be cleared here.
+				// The flag is static and survives the reload, so it is cleared here and again at Start.
 				deathActive = false;
 			}
 		}

@@ -157,6 +157,18 @@ public class LightTests : Scene
 		Assert.Equal(GhostAI.GhostState.Attacking, ghost.currentState);
 		Assert.False(player.enabled);
 		Assert.True(PlayerDeath.DeathActive);
+
+		// A ghost that attacks after PlayerDeath's Update, in the frame that reloads, starts no
+		// second death in the reloaded level.
+		player.gameObject.AddComponent<PlayerDeath>();
+		Make("Visibility", Vector3.zero).AddComponent<VisibilityCulling>();
+		Ghost(player.transform.position, zone).SwitchToState(GhostAI.GhostState.Attacking);
+		Step(2);
+		Assert.Equal(new[] { "Floor_00" }, Host.loadedLevels);
+		Player(Vector3.zero).gameObject.AddComponent<PlayerDeath>();
+		Make("Visibility", Vector3.zero).AddComponent<VisibilityCulling>();
+		Step(100);
+		Assert.Equal(new[] { "Floor_00" }, Host.loadedLevels);
 	}
 
 	[Fact]
